@@ -1,0 +1,1 @@
+using UnityEngine;using UnityEngine.EventSystems;using System.Collections;using System.Collections.Generic;public class ButtonDown:MonoBehaviour,IPointerDownHandler{[SerializeField]private VoidEvent m_voidEvent;public void OnPointerDown(PointerEventData evenData){if(null!=m_voidEvent){m_voidEvent.Invoke();}}}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CuruePanel : MonoBehaviour
+{
+    public float times;
+    public Color barColor;
+    public List<float> valueList = new List<float>();
+    public GridLayoutGroup grid;
+    public GameObject itemObj;
+    private List<CurueItem> itemList = new List<CurueItem>();
+
+    private void Start()
+    {
+        for (int i = 0; i < 100; i++)
+        {
+            this.valueList.Add(i + UnityEngine.Random.Range(1, 10));
+        }
+        CreateItems(valueList);
+    }
+
+    void Update()
+    {
+        if(Input.GetKeyDown(KeyCode.U))
+        {
+            valueList.Clear();
+            for (int i = 0; i < 100; i++)
+            {
+                this.valueList.Add(i + UnityEngine.Random.Range(0, 2));
+            }
+            UpdateItems(valueList);
+        }
+    }
+
+    public void UpdateItems(List<float> _valueList)
+    {
+        this.valueList = _valueList;
+        if (this.itemList.Count != this.valueList.Count)
+        {
+            return;
+        }
+        for (int i = 0; i < this.itemList.Count; i++)
+        {
+            this.itemList[i].Init(i + 1, this.valueList[i] * this.times, this.barColor);
+        }
+    }
+
+    public void CreateItems(List<float> _valueList)
+    {
+        this.valueList = _valueList;
+        for (int i = 0; i < this.valueList.Count; i++)
+        {
+            this.itemList.Add(this.CreateItem(i + 1, this.valueList[i]));
+        }
+    }
+
+    private CurueItem CreateItem(int _index, float _value)
+    {
+        if (this.itemObj.active == true)
+        {
+            this.itemObj.SetActive(false);
+        }
+        GameObject itemGo = UnityEngine.Object.Instantiate<GameObject>(this.itemObj);
+        itemGo.SetActive(true);
+        itemGo.transform.localScale = Vector3.one;
+        itemGo.transform.SetParent(this.grid.transform);
+        CurueItem item = itemGo.GetComponent<CurueItem>();
+        item.Init(_index, _value * this.times, this.barColor);
+        return item;
+    }
+}

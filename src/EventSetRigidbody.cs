@@ -1,0 +1,1 @@
+using UnityEngine;using System.Collections;using System.Collections.Generic;internal class EventSetRigidbody:MonoBehaviour{public Rigidbody2D rigidbody2D;public void SetIsKinematic(bool enable){if(null!=rigidbody2D){rigidbody2D.isKinematic=enable;}else{Debug.LogError("rigidbody2D is null");}}}

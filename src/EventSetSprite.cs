@@ -1,0 +1,1 @@
+using System.Collections;using System.Collections.Generic;using UnityEngine;public class EventSetSprite:MonoBehaviour{public SpriteRenderer targetSpriteRenderer;public Sprite targetSprite;public void SetSprite(){targetSpriteRenderer.sprite=targetSprite;}}

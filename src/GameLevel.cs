@@ -1,0 +1,1 @@
+using UnityEngine;using System.Collections;using System.Collections.Generic;public class GameLevel:MonoBehaviour{public Transform startTsf;void Start(){}void Update(){}public Vector3 GetStartPos(){if(null!=startTsf){return startTsf.position;}else{return Vector3.zero;}}}

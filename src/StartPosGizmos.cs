@@ -1,0 +1,1 @@
+using UnityEngine;using System.Collections;using System.Collections.Generic;public class StartPosGizmos:MonoBehaviour{void OnDrawGizmos(){Gizmos.color=Color.yellow;Gizmos.DrawSphere(transform.position,0.5f);}}
