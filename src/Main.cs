@@ -30,6 +30,7 @@ public class Main : Singleton<Main>
 	private void Awake()
 	{
 		Application.targetFrameRate = m_targetFrameRate;
+		this.SetEnterGameNumber();
 		this.GetChannel();
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 	}

@@ -1,0 +1,1 @@
+using UnityEngine.Events; [System.Serializable] public class BoolEvent : UnityEvent<bool> { }

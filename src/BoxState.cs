@@ -1,0 +1,1 @@
+public enum BoxState { Yellow, Blue, YellowDown }

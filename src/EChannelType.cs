@@ -1,0 +1,1 @@
+public enum EChannelType { None, GooglePlay, TapTap, CoolApk, HYKB, KKP }

@@ -1,0 +1,1 @@
+public enum EGadState { NoAD, ADReceiv, ADOpenOverlay, ADLeftApplication, ADExposure, ADClosed, ADClicked, VideoComplete, VideoCached, VideoReward, VideoError, VideoADShow, VideoADLoad, VideoADExpose, VideoADClose, VideoADClick }

@@ -1,0 +1,1 @@
+public enum EGadType { Banner, Interstitial, RewardVideo }

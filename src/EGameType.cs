@@ -1,0 +1,1 @@
+public enum EGameType { None, WarOfHill, ToiletSuccess, TextAdventure, Brain, ToiletSuccess2 }

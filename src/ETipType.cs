@@ -1,0 +1,1 @@
+public enum ETipType { APP_STORE, URL, QUN }
