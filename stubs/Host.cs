@@ -26,6 +26,7 @@ namespace UnityEngine
         internal static readonly List<Pending> invokes = new List<Pending>();
         internal static readonly List<Pending> coroutines = new List<Pending>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        static readonly List<GameObject> assets = new List<GameObject>();
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> nextKeys = new HashSet<KeyCode>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -37,8 +38,8 @@ namespace UnityEngine
         /// <summary>Destroys every object and asset and forgets scenes, timers and keys: a new launch.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.Where(g => g.tf.parentT == null).Concat(prefabs.Values).ToList()) DestroyObject(go);
-            objects.Clear(); invokes.Clear(); coroutines.Clear(); prefabs.Clear(); scenes.Clear(); keys.Clear(); nextKeys.Clear();
+            foreach (GameObject go in objects.Where(g => g.tf.parentT == null).Concat(assets).ToList()) DestroyObject(go);
+            objects.Clear(); invokes.Clear(); coroutines.Clear(); prefabs.Clear(); assets.Clear(); scenes.Clear(); keys.Clear(); nextKeys.Clear();
             DG.Tweening.DOTween.tweens.Clear();
             Physics2D.contacts.Clear();
             Time.time = Time.realtimeSinceStartup = Time.deltaTime = 0;
@@ -52,7 +53,8 @@ namespace UnityEngine
         public static GameObject Prefab(string name, string path = null)
         {
             GameObject go = new GameObject(name, false) { asset = true };
-            prefabs[path ?? "\0" + name + prefabs.Count] = go;
+            assets.Add(go);
+            if (path != null) prefabs[path] = go;
             return go;
         }
 
@@ -178,7 +180,7 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb && mb.awoken && !c.destroyed) Send(mb, "OnDestroy", null, true);
             c.destroyed = true;
-            invokes.RemoveAll(p => p.owner == c);
+            invokes.RemoveAll(p => ReferenceEquals(p.owner, c));
         }
 
         /// <summary>Copies an object with its children and serialized fields; references inside the tree point at the copies.</summary>
