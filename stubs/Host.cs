@@ -119,9 +119,12 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Running()) if (mb.started) Send(mb, "LateUpdate");
         }
 
-        static List<MonoBehaviour> Running()
+        static List<MonoBehaviour> Running() { return Active<MonoBehaviour>().Where(m => m.enabled).ToList(); }
+
+        /// <summary>The components of type T on active scene objects, in hierarchy order.</summary>
+        internal static IEnumerable<T> Active<T>()
         {
-            return Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.enabled).ToList();
+            return Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>());
         }
 
         internal static bool Resume(Pending p)

@@ -47,7 +47,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Host.Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            return Host.Active<T>().FirstOrDefault();
         }
 
         public override string ToString() { return name; }

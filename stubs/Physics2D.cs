@@ -59,7 +59,7 @@ namespace UnityEngine
 
         static List<Collider2D> Colliders()
         {
-            return Host.Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            return Host.Active<Collider2D>().Where(c => c.enabled).ToList();
         }
 
         static bool Overlap(Vector2 ca, Vector2 ha, Vector2 cb, Vector2 hb, float margin)
