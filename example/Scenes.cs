@@ -164,7 +164,7 @@ public static class Scenes
 
     static Button Button(string name, Transform parent) { return Ui(name, parent).AddComponent<Button>(); }
 
-    /// <summary>Moves the unit while the button is held; stops it when the pointer goes down or up.</summary>
+    /// <summary>Moves the unit while the button is held; stops it when the pointer goes up.</summary>
     static ButtonPress Press(Button button, UnitMovement unit, float direction)
     {
         ButtonPress press = button.gameObject.AddComponent<ButtonPress>();

@@ -26,6 +26,10 @@ public class BoxItem : MonoBehaviour
     /// blocks need it assigned.
     /// </summary>
     public Rigidbody2D mRigidbody2D;
+    /// <summary>
+    /// Set when a XiQue starts its 1 s fade to black, so that contacts during the fade count it once.
+    /// </summary>
+    private bool fading;
     // Use this for initialization
 
     void Start ()
@@ -111,10 +115,11 @@ public class BoxItem : MonoBehaviour
         }
         else if (boxType == BoxType.XiQue)
         {
-            // The block is marked Yellow only when its 1 s fade ends, so contacts during the fade
-            // enter this branch again.
-            if (GameCtrl.Instance.unitState == BoxState.Yellow && boxState != BoxState.Yellow)
+            // The block is marked Yellow only when its 1 s fade ends; fading keeps contacts during
+            // the fade out of this branch.
+            if (GameCtrl.Instance.unitState == BoxState.Yellow && boxState != BoxState.Yellow && !fading)
             {
+                fading = true;
                 GameCtrl.Instance.UpdateXiQueCount();
                 SoundManager.Instance.PlayAudio("fire",false,0.5f);
                 ChangeColor(() =>

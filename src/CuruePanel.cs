@@ -65,7 +65,7 @@ public class CuruePanel : MonoBehaviour
         GameObject itemGo = UnityEngine.Object.Instantiate<GameObject>(this.itemObj);
         itemGo.SetActive(true);
         itemGo.transform.localScale = Vector3.one;
-        itemGo.transform.SetParent(this.grid.transform);
+        itemGo.transform.SetParent(this.grid.transform, false);
         CurueItem item = itemGo.GetComponent<CurueItem>();
         item.Init(_index, _value * this.times, this.barColor);
         return item;

@@ -157,15 +157,14 @@ namespace UnityEngine
             set
             {
                 if (parentT == null) { localPosition = value; return; }
-                Vector3 s = parentT.lossyScale, d = value - parentT.position;
-                localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
+                localPosition = Divide(value - parentT.position, parentT.lossyScale);
             }
         }
         public Transform parent { get { return parentT; } set { SetParent(value); } }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
-            Vector3 world = position;
+            Vector3 world = position, worldScale = lossyScale;
             if (parentT != null) parentT.children.Remove(this);
             parentT = newParent;
             if (newParent != null)
@@ -173,8 +172,17 @@ namespace UnityEngine
                 newParent.children.Add(this);
                 if (newParent.go.asset) Host.MakeAsset(go);
             }
-            if (worldPositionStays) position = world;
+            if (worldPositionStays)
+            {
+                position = world;
+                localScale = newParent == null ? worldScale : Divide(worldScale, newParent.lossyScale);
+            }
             Host.Wake(go);
+        }
+
+        static Vector3 Divide(Vector3 d, Vector3 s)
+        {
+            return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
         }
 
         public void SetAsFirstSibling() { Move(0); }

@@ -95,6 +95,7 @@ public class ComponentTests : GameTest
         panel.times = 2;
         panel.barColor = Color.red;
         panel.grid = Add<GridLayoutGroup>("Grid", panel.transform);
+        panel.transform.localScale = new Vector3(0.5f, 0.5f, 1);
         CurueItem template = Add<CurueItem>("Item");
         template.barImage = Add<Image>("Bar", template.transform);
         template.indexText = Add<Text>("Index", template.transform);
@@ -106,6 +107,7 @@ public class ComponentTests : GameTest
         Assert.Equal("100", items[99].indexText.text);
         Assert.InRange(items[99].barImage.rectTransform.sizeDelta.y, 2 * 100, 2 * 108);
         Assert.Equal(Color.red, items[0].barImage.color);
+        Assert.Equal(Vector3.one, items[0].transform.localScale);
         Host.Key(KeyCode.U);
         Host.Step();
         Assert.InRange(items[99].barImage.rectTransform.sizeDelta.y, 2 * 99, 2 * 100);

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,9 +20,14 @@ public class PlayTests : GameTest
         Host.Wait(1);
         Assert.Equal(-1f, Unit.transform.position.y, 3);
         Assert.True(Unit.IsGrounded);
+        int stops = 0;
+        ((VoidEvent)typeof(ButtonPress).GetField("m_ExitEvent", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(Ctrl.playUI.rightButtonPress)).AddListener(() => stops++);
         Host.PointerDown(Host.Find("Right"));
+        Assert.Equal(0, stops);
         Host.Wait(0.5f);
         Host.PointerUp(Host.Find("Right"));
+        Assert.Equal(1, stops);
         float x = Unit.transform.position.x;
         Assert.InRange(x, -1.7f, -1.4f);
         Host.Wait(0.3f);
