@@ -26,7 +26,7 @@ public class GadSDK : Singleton<GadSDK>
     /// <summary>
     /// 第二步。配置插页广告位置
     /// </summary>
-    public static string InterteristalPosID = string.Empty;
+    public static string InterstitialPosID = string.Empty;
 
     /// <summary>
     /// 第三步，配置优量汇Banner广告位置
@@ -36,7 +36,7 @@ public class GadSDK : Singleton<GadSDK>
     /// <summary>
     /// 第三步，配置优量汇插屏广告位置
     /// </summary>
-    public static string InterteristalPosIDV2 = string.Empty;
+    public static string InterstitialPosIDV2 = string.Empty;
 
     /// <summary>
     /// 第四步，配置视频广告位置
@@ -63,7 +63,7 @@ public class GadSDK : Singleton<GadSDK>
     /// Bound once in InitJavaClass and left null if binding throws, in which case each call through
     /// it throws inside its own try block and is only logged.
     /// </summary>
-    private AndroidJavaClass gdtJaveClass;
+    private AndroidJavaClass gdtJavaClass;
 
     /// <summary>
     /// The Java class must be bound before InitGDT runs, because InitGDT calls straight into it.
@@ -90,13 +90,13 @@ public class GadSDK : Singleton<GadSDK>
         {
             // When the class can't be found, the constructor throws and the catch below logs the
             // message, leaving the field unset.
-            gdtJaveClass = new AndroidJavaClass("com.gdt.ads.GDTAds");
-            if (gdtJaveClass == null)
+            gdtJavaClass = new AndroidJavaClass("com.gdt.ads.GDTAds");
+            if (gdtJavaClass == null)
             {
-                Debug.Log("gdtJaveClass is null");
+                Debug.Log("gdtJavaClass is null");
                 return;
             }
-            Debug.Log("gdtJaveClass is not null");
+            Debug.Log("gdtJavaClass is not null");
         }
         catch (Exception e)
         {
@@ -117,10 +117,10 @@ public class GadSDK : Singleton<GadSDK>
         // sit outside the try, so a missing asset throws here instead of being logged.
         APPID = Singleton<SDKManager>.Instance.SdkData.gadAPPID;
         BannerPosID = Singleton<SDKManager>.Instance.SdkData.gadBannerPosID;
-        InterteristalPosID = Singleton<SDKManager>.Instance.SdkData.gadInterteristalPosID;
+        InterstitialPosID = Singleton<SDKManager>.Instance.SdkData.gadInterteristalPosID;
         RewardVideoPosID = Singleton<SDKManager>.Instance.SdkData.gadRewardVideoPosID;
         BannerPosIDV2 = Singleton<SDKManager>.Instance.SdkData.gadBannerPosIDV2;
-        InterteristalPosIDV2 = Singleton<SDKManager>.Instance.SdkData.gadInterteristalPosIDV2;
+        InterstitialPosIDV2 = Singleton<SDKManager>.Instance.SdkData.gadInterteristalPosIDV2;
         SplashAdPosID = Singleton<SDKManager>.Instance.SdkData.gadSplashPosID;
         NativeExpressAdId = Singleton<SDKManager>.Instance.SdkData.gadNativeExpressPosId;
 
@@ -129,7 +129,7 @@ public class GadSDK : Singleton<GadSDK>
             // The native method receives the arguments by position in this order: banner, banner
             // V2, interstitial, interstitial V2, reward video, splash, native express. This
             // differs from the field order, and reordering it swaps placements.
-            gdtJaveClass.CallStatic("InitGDT",APPID, BannerPosID, BannerPosIDV2, InterteristalPosID, InterteristalPosIDV2, RewardVideoPosID, SplashAdPosID, NativeExpressAdId);
+            gdtJavaClass.CallStatic("InitGDT",APPID, BannerPosID, BannerPosIDV2, InterstitialPosID, InterstitialPosIDV2, RewardVideoPosID, SplashAdPosID, NativeExpressAdId);
         }
         catch (Exception e)
         {
@@ -144,7 +144,7 @@ public class GadSDK : Singleton<GadSDK>
     {
         try
         {
-            gdtJaveClass.CallStatic("LoadInterstitialAdV2");
+            gdtJavaClass.CallStatic("LoadInterstitialAdV2");
         }
         catch (Exception e)
         {
@@ -161,7 +161,7 @@ public class GadSDK : Singleton<GadSDK>
     {
         try
         {
-            gdtJaveClass.CallStatic("ShowInterstitialAdV2");
+            gdtJavaClass.CallStatic("ShowInterstitialAdV2");
         }
         catch (Exception e)
         {
@@ -188,7 +188,7 @@ public class GadSDK : Singleton<GadSDK>
         Debug.Log("LoadRewardVideoAd");
         try
         {
-            gdtJaveClass.CallStatic("LoadRewardVideoAd");
+            gdtJavaClass.CallStatic("LoadRewardVideoAd");
 
         }
         catch (Exception e)
@@ -202,7 +202,7 @@ public class GadSDK : Singleton<GadSDK>
     /// </summary>
     public void ShowNativeExpressAd()
     {
-        // A new Java class handle is made on each call, and unlike the calls through gdtJaveClass,
+        // A new Java class handle is made on each call, and unlike the calls through gdtJavaClass,
         // any exception here reaches the caller.
         AndroidJavaClass jc = new AndroidJavaClass("com.gdt.ads.NativeExpressActivity");
         jc.CallStatic("RefreshNatvieExpressAd");
