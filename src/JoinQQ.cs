@@ -13,7 +13,7 @@ public class JoinQQ : MonoBehaviour
     {
         this.btn.onClick.AddListener(() =>
             {
-                Util.JionQQ();
+                Util.JoinQQ();
             }
         );
     }

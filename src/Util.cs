@@ -26,7 +26,7 @@ public static class Util
     /// <summary>
     /// 加QQ群
     /// </summary>
-    public static void JionQQ()
+    public static void JoinQQ()
     {
         Application.OpenURL("https://qm.qq.com/cgi-bin/qm/qr?k=" + QQGroupKey);
     }
