@@ -222,13 +222,13 @@ public class BoxItem : MonoBehaviour
         GameCtrl.Instance.ReleaseCurLevel();
         GameCtrl.Instance.playUI.Hide();
         GameCtrl.Instance.resultUI.Show();
-        // Admob takes priority; the Gad ads show only while curlLevelId + 1 is below 30, so for
+        // Admob takes priority; the Gad ads show only while curLevelId + 1 is below 30, so for
         // ids up to 28.
         if (SDKManager.Instance.Admob)
         {
             AdmobSDK.Instance.ShowInterstitial();
         }
-        else if(SDKManager.Instance.Gad&&GameCtrl.Instance.curlLevelId+1<30)
+        else if(SDKManager.Instance.Gad&&GameCtrl.Instance.curLevelId+1<30)
         {
             GadSDK.Instance.ShowNativeExpressAd();
             GadSDK.Instance.ShowInterstitialADV2();
