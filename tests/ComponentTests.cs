@@ -174,8 +174,8 @@ public class ComponentTests : GameTest
         look.targetSpriteRenderer = unit.AddComponent<SpriteRenderer>();
         look.targetSprite = new Sprite("landed", 1, 1);
         int fired = 0;
-        plate.m_booEvent = new BoolEvent();
-        plate.m_booEvent.AddListener(freeze.SetIsKinematic);
+        plate.m_boolEvent = new BoolEvent();
+        plate.m_boolEvent.AddListener(freeze.SetIsKinematic);
         plate.m_voidEvent = new VoidEvent();
         plate.m_voidEvent.AddListener(look.SetSprite);
         plate.m_voidEvent.AddListener(() => fired++);
