@@ -189,11 +189,11 @@ public class BoxItem : MonoBehaviour
     {
         if (null != kuangSprite)
         {
-            kuangSprite.DOColor(Color.black, 1f);
+            kuangSprite.DOColor(Color.black, UConst.ChangeColorTime);
         }
         if (null != iconSprite)
         {
-            iconSprite.DOColor(Color.black, 1f).onComplete = () =>
+            iconSprite.DOColor(Color.black, UConst.ChangeColorTime).onComplete = () =>
             {
                 callBack?.Invoke();
             };
@@ -228,7 +228,7 @@ public class BoxItem : MonoBehaviour
         {
             AdmobSDK.Instance.ShowInterstitial();
         }
-        else if(SDKManager.Instance.Gad&&GameCtrl.Instance.curLevelId+1<30)
+        else if(SDKManager.Instance.Gad&&GameCtrl.Instance.curLevelId+1<UConst.LevelCount)
         {
             GadSDK.Instance.ShowNativeExpressAd();
             GadSDK.Instance.ShowInterstitialADV2();

@@ -36,13 +36,13 @@ public class Main : Singleton<Main>
 	}
 	private void Start()
 	{
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		this.InitHKGameData();
 		Debug.Log("当前游戏：" + this.gameType.ToString() + " 当前渠道：" + this.channelType.ToString());
 	}
 	private void OnApplicationQuit()
 	{
-		Screen.sleepTimeout = -2;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 	}
 	public void SetCurGameType(EGameType _gameType)
 	{
