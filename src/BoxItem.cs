@@ -39,8 +39,7 @@ public class BoxItem : MonoBehaviour
             // The icon starts 1.1 wide and 1 tall and tweens to 1 wide and 1.1 tall over 0.3 s,
             // and the infinite yoyo loop makes it pulse forever.
             iconSprite.transform.localScale = new Vector3(1.1f,1, 1);
-            var tweener = iconSprite.transform.DOScale(new Vector3(1,1.1f,1),0.3f);
-            tweener.SetLoops(-1,LoopType.Yoyo);
+            iconSprite.transform.DOScale(new Vector3(1,1.1f,1),0.3f).SetLoops(-1,LoopType.Yoyo);
 
             // A XiQue placed already Yellow is blackened and frozen at once, which is the same end
             // state as one hit in the Yellow unit state.

@@ -169,8 +169,7 @@ public class Main : Singleton<Main>
 	/// 随机获取一个推荐游戏
 	/// </summary>
 	public SelviLinGameData GetRandomSelviLinGameData(){
-		SelviLinGameData data = null;
-		data = this.selvilinGameDataList[UnityEngine.Random.Range(0, this.selvilinGameDataList.Count)];
+		SelviLinGameData data = this.selvilinGameDataList[UnityEngine.Random.Range(0, this.selvilinGameDataList.Count)];
 		if (data.gameType == this.gameType)
 			data = this.GetCurSelviLinGameData ();
 		return data;
@@ -223,9 +222,8 @@ public class Main : Singleton<Main>
 
 	string GetChannel()
 	{
-		string channel = string.Empty;
 		AndroidJavaClass jc = new AndroidJavaClass(string.Format("{0}.App", identifier));
-		channel = jc.CallStatic<string>("GetChannel");
+		string channel = jc.CallStatic<string>("GetChannel");
 		Debug.Log("cur channel " + channel);
 		showVersion = showVersion + "_" + channel;
 		switch (channel)
