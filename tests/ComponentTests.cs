@@ -89,19 +89,19 @@ public class ComponentTests : GameTest
     }
 
     [Fact]
-    public void CuruePanel_DrawsAHundredBarsAndRedrawsOnKeyU()
+    public void CurvePanel_DrawsAHundredBarsAndRedrawsOnKeyU()
     {
-        CuruePanel panel = Add<CuruePanel>("Curue");
+        CurvePanel panel = Add<CurvePanel>("Curve");
         panel.times = 2;
         panel.barColor = Color.red;
         panel.grid = Add<GridLayoutGroup>("Grid", panel.transform);
         panel.transform.localScale = new Vector3(0.5f, 0.5f, 1);
-        CurueItem template = Add<CurueItem>("Item");
+        CurveItem template = Add<CurveItem>("Item");
         template.barImage = Add<Image>("Bar", template.transform);
         template.indexText = Add<Text>("Index", template.transform);
         panel.itemObj = template.gameObject;
         Host.Step();
-        CurueItem[] items = Enumerable.Range(1, 101).Select(i => Host.Find("Item(Clone)", i)).TakeWhile(g => g != null).Select(g => g.GetComponent<CurueItem>()).ToArray();
+        CurveItem[] items = Enumerable.Range(1, 101).Select(i => Host.Find("Item(Clone)", i)).TakeWhile(g => g != null).Select(g => g.GetComponent<CurveItem>()).ToArray();
         Assert.Equal(100, items.Length);
         Assert.False(template.gameObject.activeSelf);
         Assert.Equal("100", items[99].indexText.text);

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class CuruePanel : MonoBehaviour
+public class CurvePanel : MonoBehaviour
 {
     public float times;
     public Color barColor;
     public List<float> valueList = new List<float>();
     public GridLayoutGroup grid;
     public GameObject itemObj;
-    private List<CurueItem> itemList = new List<CurueItem>();
+    private List<CurveItem> itemList = new List<CurveItem>();
 
     private void Start()
     {
@@ -56,7 +56,7 @@ public class CuruePanel : MonoBehaviour
         }
     }
 
-    private CurueItem CreateItem(int _index, float _value)
+    private CurveItem CreateItem(int _index, float _value)
     {
         if (this.itemObj.active == true)
         {
@@ -66,7 +66,7 @@ public class CuruePanel : MonoBehaviour
         itemGo.SetActive(true);
         itemGo.transform.localScale = Vector3.one;
         itemGo.transform.SetParent(this.grid.transform, false);
-        CurueItem item = itemGo.GetComponent<CurueItem>();
+        CurveItem item = itemGo.GetComponent<CurveItem>();
         item.Init(_index, _value * this.times, this.barColor);
         return item;
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class CurueItem : MonoBehaviour
+public class CurveItem : MonoBehaviour
 {
     public Image barImage;
     public Text indexText;
